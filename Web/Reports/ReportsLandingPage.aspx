@@ -1,0 +1,7 @@
+<%@ Page Language="C#" MasterPageFile="~/MasterPage.master" AutoEventWireup="true" Inherits="Base.BasePage" Title="Reports" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="BodyContentPH" runat="server">
+    <h2>Reports</h2>
+    <ul class="links">
+        <li><a href="TA_UI_Report_ZohoWorkModeBypass.aspx">Zoho Work Mode Bypass</a></li>
+    </ul>
+</asp:Content>
