@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using MySqlConnector;
@@ -25,6 +26,7 @@ namespace BusinessAccessLayer
                 MySqlCommand names = new MySqlCommand("SELECT PARAMETER_NAME FROM information_schema.PARAMETERS WHERE SPECIFIC_SCHEMA = DATABASE() AND SPECIFIC_NAME = @Name AND ROUTINE_TYPE = 'PROCEDURE' AND PARAMETER_NAME IS NOT NULL ORDER BY ORDINAL_POSITION", con);
                 names.Parameters.AddWithValue("@Name", procedureName);
                 MySqlCommand cmd = new MySqlCommand("", con);
+                List<string> list = new List<string>();
                 using (MySqlDataReader reader = names.ExecuteReader())
                 {
                     while (reader.Read())
@@ -39,12 +41,8 @@ namespace BusinessAccessLayer
                             }
                         }
                         cmd.Parameters.AddWithValue(name, value ?? DBNull.Value);
+                        list.Add(name);
                     }
-                }
-                string[] list = new string[cmd.Parameters.Count];
-                for (int i = 0; i < list.Length; i++)
-                {
-                    list[i] = cmd.Parameters[i].ParameterName;
                 }
                 cmd.CommandText = "CALL `" + procedureName.Replace("`", "") + "`(" + string.Join(",", list) + ")";
                 new MySqlDataAdapter(cmd).Fill(ds);
