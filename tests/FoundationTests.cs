@@ -74,8 +74,8 @@ public class ZohoWorkModeBypassTests
             Assert.Equal("Enter a valid date range of up to one year.", view.Text("ctl00_BodyContentPH_lblMessage"));
             Assert.Equal("", view.Text("ctl00_BodyContentPH_lblSummary"));
         }
-        // A leap year of 366 days still fits.
-        Assert.Equal("", Run("2024-01-01", "2024-12-31", "", "btnView").Text("ctl00_BodyContentPH_lblMessage"));
+        // 366 days after the start still fits.
+        Assert.Equal("", Run("2024-01-01", "2025-01-01", "", "btnView").Text("ctl00_BodyContentPH_lblMessage"));
     }
 
     [Fact]
