@@ -617,7 +617,7 @@ public partial class Organization_Settings_ZohoApiConfiguration : Base.BasePage
         if (cred.Secret == "") errors.Add("Client Secret is required.");
         if (cred.RefreshToken == "") errors.Add("Refresh Token is required.");
         // ConnectionFields[4] is the Attendance API select, so the fields are matched by position.
-        if (FieldValue(ConnectionFields[4]) == "Latest" && FieldValue(CollectionFields[0]) != "") // Initial from date read with the Latest API
+        if (FieldValue(ConnectionFields[4]) == "Latest" && FieldValue(CollectionFields.First(f => f.Key == "Zoho_InitialFromDate")) != "") // Initial from date read with the Latest API
             errors.Add("Initial from date needs Attendance API = Entries (the collector rejects it with Latest).");
 
         if (errors.Count > 0)
