@@ -12,3 +12,14 @@ CREATE TABLE IF NOT EXISTS TA_AuditTrail (
     ChangedBy VARCHAR(100) NULL,
     ChangedOn DATETIME NOT NULL
 );
+
+-- Audit Trail page: the distinct table descriptions of the audit trail, for its table list.
+DROP PROCEDURE IF EXISTS Proc_TA_SelectAllAuditTableNames;
+DELIMITER //
+CREATE PROCEDURE Proc_TA_SelectAllAuditTableNames()
+BEGIN
+    SELECT DISTINCT TableDescription
+    FROM TA_AuditTrail
+    ORDER BY TableDescription;
+END //
+DELIMITER ;
