@@ -5,5 +5,6 @@
         <li><a href="TA_UI_Report_ZohoWorkModeBypass.aspx">Zoho Work Mode Bypass</a></li>
         <li><a href="TA_UI_Report_DetailAttendanceZoho.aspx">Detailed Attendance (Zoho)</a></li>
         <li><a href="TA_UI_Report_ZohoConsolidatedAttendance.aspx">Zoho Consolidated Attendance</a></li>
+        <li><a href="TA_UI_Report_AuditTrail.aspx">Audit Trail</a></li>
     </ul>
 </asp:Content>
