@@ -231,25 +231,3 @@ BEGIN
     SELECT s.ReportName, s.ReportType, s.Filters, s.ParentId FROM TA_EmailSchedule s WHERE s.ScheduleId = ScheduleId;
 END //
 DELIMITER ;
-
--- Detailed attendance: the days of the range per employee and status. The Detailed Attendance
--- issue replaces this procedure with its own (DROP + CREATE); it is created here only while
--- missing, so that the viewer can call it until then.
-DELIMITER //
-CREATE PROCEDURE IF NOT EXISTS Proc_TA_Rpt_SelectDetailAttend(IN fromDat VARCHAR(20), IN ToDat VARCHAR(20), IN empId VARCHAR(4000),
-    IN EmployeeName VARCHAR(200), IN LevelID VARCHAR(4000), IN UserGroupName VARCHAR(100), IN GradeLevel VARCHAR(50),
-    IN EmpSwipeCard VARCHAR(50), IN ParentId INT, IN DesignationID INT, IN Gender VARCHAR(10), IN EmployeeCategory INT,
-    IN EmployeeType INT, IN EmpAutoId INT)
-BEGIN
-    SELECT e.EmployeeId AS `Employee Id`, e.EmployeeName AS `Employee Name`,
-           SUM(a.Status = 'Present') AS Present, SUM(a.Status = 'Absent') AS Absent,
-           SUM(a.Status = 'Weekly Off') AS WeeklyOff, SUM(a.Status = 'Holiday') AS Holiday,
-           SUM(a.Status = 'Leave') AS `Leave`, SUM(a.Status = 'LOP') AS LOP,
-           SUM(a.Status NOT IN ('Absent', 'LOP')) AS PayDays
-    FROM TA_DailyAttendance a JOIN TA_EmployeeMaster e ON e.EmpAutoId = a.EmpAutoId
-    WHERE a.AttendanceDate BETWEEN fromDat AND ToDat
-      AND Fn_TA_Rpt_EmployeeMatches(a.EmpAutoId, empId, EmployeeName, LevelID, EmpSwipeCard, EmployeeCategory, EmployeeType, DesignationID, Gender)
-    GROUP BY e.EmployeeId, e.EmployeeName
-    ORDER BY e.EmployeeId;
-END //
-DELIMITER ;

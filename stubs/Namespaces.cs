@@ -2,5 +2,3 @@
 // O/R mapper) that the pages import but whose types they do not use.
 namespace AjaxControlToolkit { }
 namespace Wilson.ORMapper { }
-// DevExpress.Web: imported by the report viewer; its types come with the DevExpress stand-in.
-namespace DevExpress.Web { }

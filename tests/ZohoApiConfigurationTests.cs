@@ -9,6 +9,7 @@ namespace Tests;
 /// Org Settings - Zoho API against the Zoho stand-in (stubs/zoho/clients.json). Each test starts
 /// from no saved settings (the Detailed Attendance switch excepted) and the seeded modules.
 /// </summary>
+[Collection("ZohoApiSettings")]
 public class ZohoApiConfigurationTests
 {
     const string Page = "Organization/Settings/ZohoApiConfiguration.aspx";
@@ -19,7 +20,7 @@ public class ZohoApiConfigurationTests
     static void Reset() => Sql("DELETE FROM TA_ZohoApiSettings WHERE SettingKey <> 'Zoho_DetailedAttendanceView';"
         + "UPDATE TA_ZohoApiModules SET IsEnabled = ModuleCode IN ('ATTENDANCE', 'WFH_ONDUTY', 'FORMS'), GrantedScope = NULL, TokenStatus = NULL;");
 
-    static string Sql(string query)
+    internal static string Sql(string query)
     {
         string root = AppContext.BaseDirectory;
         while (!File.Exists(System.IO.Path.Combine(root, "run"))) root = System.IO.Path.GetDirectoryName(root);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
@@ -36,6 +37,15 @@ namespace BusinessAccessLayer
                 new MySqlDataAdapter(cmd).Fill(ds);
             }
             return ds;
+        }
+
+        // 1 when the user group is one of individual users, who see only their own record; else 0.
+        public int CheckIndividualUser(string userGroupName)
+        {
+            Hashtable ht = new Hashtable();
+            ht.Add("@UserGroupName", userGroupName);
+            DataSet ds = GetReports.GetDataSet("Proc_TA_CheckIndividualUser", ht);
+            return ds.Tables[0].Rows.Count > 0 ? Convert.ToInt32(ds.Tables[0].Rows[0]["IndividualUser"]) : 0;
         }
     }
 }

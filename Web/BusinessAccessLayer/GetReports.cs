@@ -182,6 +182,30 @@ namespace BusinessAccessLayer
             return GetDataSet("Proc_TA_Rpt_SelectDetailAttend", ht);
         }
 
+        // The detailed attendance of the licensed variant (page 185): the same procedure, for the user's own
+        // employees when ReportsBasedOn is set (empAutoId; 0 = all).
+        public DataSet SelectDetailAttend_Old(string fromDate, string toDate, string empId, string empName, string level, string userGroupName, string gradeLevel,
+            string swipeCard, long empAutoId, int designation, string gender, int parentLevelId, int type)
+        {
+            return SelectDetailAttend(fromDate, toDate, empId, empName, level, userGroupName, gradeLevel, swipeCard, parentLevelId, designation, gender, 0, 0, (int)empAutoId);
+        }
+
+        // The detailed attendance that the Tally XML export writes.
+        public DataSet Select_DetailAttendanceforExportTally(string fromDate, string toDate, string empId, string empName, string level, string userGroupName, string gradeLevel,
+            string swipeCard, int parentLevelId, int designation, string gender, int employeeCategory, int employeeType, int empAutoId)
+        {
+            return SelectDetailAttend(fromDate, toDate, empId, empName, level, userGroupName, gradeLevel, swipeCard, parentLevelId, designation, gender, employeeCategory, employeeType, empAutoId);
+        }
+
+        // The employee filters stored in the e-mail schedule (empid, EmployeeName, EmployeeCategory, EmployeeType,
+        // EmpSwipeCard, DesignationID, Gender) and its ParentID.
+        public DataSet GetEmailSchedulerFilterDetails(int scheduleId)
+        {
+            Hashtable ht = new Hashtable();
+            ht.Add("@ScheduleId", scheduleId);
+            return GetDataSet("Proc_TA_Rpt_GetEmailSchedulerFilterDetails", ht);
+        }
+
         // A scheduled run: the report's procedure with the schedule's stored filters ('@name=value,'
         // list; '~' for ',' inside a value; a blank value is NULL), Duration_From and Duration_To standing for the first
         // of the current month and today.

@@ -1,11 +1,13 @@
 using System;
+using System.Collections;
+using System.Data;
 using System.Globalization;
 using System.Web;
 
 namespace BusinessAccessLayer
 {
     /// <summary>
-    /// Helpers the pages share: the menu, and dates.
+    /// Helpers the pages share: the menu, dates and the licence check.
     /// </summary>
     public class cls_Common
     {
@@ -32,6 +34,15 @@ namespace BusinessAccessLayer
                 return date.ToString("yyyy-MM-dd");
             }
             return text;
+        }
+
+        // 1 when the licence lists the page; else 0.
+        public int CheckPageExistsInLicense(int pageId)
+        {
+            Hashtable ht = new Hashtable();
+            ht.Add("@PageId", pageId);
+            DataSet ds = GetReports.GetDataSet("Proc_TA_CheckPageExistsInLicense", ht);
+            return ds.Tables[0].Rows.Count > 0 ? 1 : 0;
         }
     }
 }

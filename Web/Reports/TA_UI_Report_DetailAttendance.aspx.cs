@@ -161,7 +161,7 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
                 ddlEmpCatagory.SelectedValue = Convert.ToString(strURLValuesFinal[8]);
                 ddlEmpType.SelectedValue = Convert.ToString(strURLValuesFinal[9]);
                 ddlDesignation.SelectedValue = Convert.ToString(strURLValuesFinal[11]);
-                ddlGender.SelectedValue = Convert.ToString(strURLValuesFinal[12]);
+                ddlGender.SelectedValue = Convert.ToString(strURLValuesFinal[13]);
                 Session["EMailParentId"] = Convert.ToString(strURLValuesFinal[10]);
             }
             if ((Session["parentLevelId"] != null) || (Convert.ToInt16(Session["parentLevelId"]) != 0))
@@ -973,9 +973,9 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
 
     // Adds the WfhDays / BypassDays / ZohoLeaveDays columns to the
     // Detailed Attendance result. The counts come from the Zoho daily
-    // procedure (Proc_TA_RptZohoDetailedAttendanceDaily), so each value
-    // is the number of day-records with that status in the selected
-    // date range.
+    // procedure (Proc_TA_RptZohoDetailedAttendanceDaily): the number of
+    // day-records with the WFH or Leave status, and of days with a
+    // bypassed punch, in the selected date range.
     private void AddZohoColumns(DataTable table)
     {
         string[] zohoColumns =
@@ -1041,14 +1041,14 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
                     bucket[0]++;
                 }
                 else if (status.Equals(
-                        "Bypassed", StringComparison.OrdinalIgnoreCase))
-                {
-                    bucket[1]++;
-                }
-                else if (status.Equals(
                         "Leave", StringComparison.OrdinalIgnoreCase))
                 {
                     bucket[2]++;
+                }
+                // A bypass is a day with a bypassed punch, apart from its status.
+                if (Convert.ToInt32(day["BypassedPunches"]) > 0)
+                {
+                    bucket[1]++;
                 }
             }
 
