@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO.Compression;
 using System.Net;
 using System.Text;
@@ -133,9 +134,17 @@ public class DetailedAttendanceTests
         }
         Browser pdf = Click(Open(page), "lnkbtnGrid", Filters("01/04/2026", "30/04/2026", "T600"));
         byte[] bytes = Click(pdf, "lnkbtnpdf").Response.Content.ReadAsByteArrayAsync().Result;
-        string text = Encoding.Latin1.GetString(bytes);
-        Assert.StartsWith("%PDF", text);
-        Assert.Contains("Nina Kulkarni", text);
+        Assert.StartsWith("%PDF", Encoding.Latin1.GetString(bytes));
+        // Its text, as a PDF reader takes it out (pdftotext, of poppler-utils).
+        using (Process reader = Process.Start(new ProcessStartInfo("pdftotext", "- -") { RedirectStandardInput = true, RedirectStandardOutput = true }))
+        {
+            reader.StandardInput.BaseStream.Write(bytes);
+            reader.StandardInput.Close();
+            string text = reader.StandardOutput.ReadToEnd();
+            reader.WaitForExit();
+            Assert.Contains("Nina Kulkarni", text);
+            Assert.Contains("BypassDays", text);
+        }
 
         Browser excel = Click(Open(Site.Admin()), "btn_Export", Filters("01/04/2026", "30/04/2026", "T601"));
         Assert.EndsWith("/Excel_Export.aspx", excel.Path);
