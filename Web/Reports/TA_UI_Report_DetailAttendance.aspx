@@ -122,6 +122,6 @@
         <asp:LinkButton ID="lnkbtnpdf" runat="server" Text="PDF" CommandName="pdf" Visible="false" OnClick="btnExport_Click" CausesValidation="false" />
         <asp:LinkButton ID="lnbtnClear" runat="server" Text="Clear" Visible="false" OnClick="lnbtnClear_Click" CausesValidation="false" />
     </div>
-    <dx:ASPxGridView ID="gvData" runat="server" ClientInstanceName="gvData" Visible="false" Width="100%" OnCustomCallback="gvData_CustomCallback" />
+    <dx:ASPxGridView ID="gvData" runat="server" ClientInstanceName="gvData" Visible="false" OnCustomCallback="gvData_CustomCallback" />
     <dx:ASPxGridViewExporter ID="ASPxGridViewExporter1" runat="server" GridViewID="gvData" />
 </asp:Content>
