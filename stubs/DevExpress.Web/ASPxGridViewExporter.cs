@@ -57,11 +57,16 @@ namespace DevExpress.Web
         {
             List<string[]> lines = Lines();
             PdfDocument document = new PdfDocument();
-            PdfPage page = document.AddPage();
             PdfSharpCore.PageSize size;
             if (!Enum.TryParse(PaperKind.ToString(), out size)) size = PdfSharpCore.PageSize.A4;
-            page.Size = size;
-            page.Orientation = Landscape ? PdfSharpCore.PageOrientation.Landscape : PdfSharpCore.PageOrientation.Portrait;
+            Func<PdfPage> addPage = () =>
+            {
+                PdfPage added = document.AddPage();
+                added.Size = size;
+                added.Orientation = Landscape ? PdfSharpCore.PageOrientation.Landscape : PdfSharpCore.PageOrientation.Portrait;
+                return added;
+            };
+            PdfPage page = addPage();
             double left = LeftMargin * 0.72, width = page.Width.Point - left - RightMargin * 0.72, top = 36, bottom = page.Height.Point - 36;
 
             // Column widths at 8 pt, each up to MaxColumnWidth; one font size so that they fit the page.
@@ -81,10 +86,7 @@ namespace DevExpress.Web
                 if (n > 0 && y + lineHeight > bottom)
                 {
                     gfx.Dispose();
-                    page = document.AddPage();
-                    page.Size = size;
-                    page.Orientation = Landscape ? PdfSharpCore.PageOrientation.Landscape : PdfSharpCore.PageOrientation.Portrait;
-                    gfx = XGraphics.FromPdfPage(page);
+                    gfx = XGraphics.FromPdfPage(addPage());
                     y = top;
                     DrawLine(gfx, lines[0], widths, scale, left, ref y, lineHeight, bold);
                 }
