@@ -9,7 +9,7 @@ namespace Tests;
 
 /// <summary>
 /// The Detailed Attendance page (tests/data/DetailedAttendance.sql: employees T600-T602, April and
-/// May 2026). The grid's data is kept in the application cache, so the tests run one at a time.
+/// May 2026). They change the Zoho_DetailedAttendanceView setting, so they share the Zoho API settings tests' collection.
 /// </summary>
 [Collection("ZohoApiSettings")]
 public class DetailedAttendanceTests
@@ -189,6 +189,11 @@ public class DetailedAttendanceTests
         Assert.Equal(new[] { "T601" }, Rows(page.Html).Select(r => r.Split('|')[0]));
         Click(page, "btn_View", Filters("01/04/2026", "30/04/2026"));
         Assert.Contains("&empid=T601&", page.Html);
+
+        // Another user's grid, loaded in the meantime, stays theirs: a layout change shows this user's rows.
+        Click(Open(Site.Admin()), "lnkbtnGrid", Filters("01/04/2026", "31/05/2026", "T600,T601"));
+        Click(page, "gvData", argument: "0");
+        Assert.Equal(new[] { "T601" }, Rows(page.Html).Select(r => r.Split('|')[0]));
 
         // A group without rights on the page goes back to the reports page.
         Assert.EndsWith("/ReportsLandingPage.aspx", Open(Site.SignIn("employee", "Employee@123"), "").Path);

@@ -10,6 +10,7 @@ using System.IO;
 using System.Globalization;
 using System.Drawing.Printing;
 using System.Text;
+using System.Security;
 using DevExpress.Web;
 using System.Collections.Generic;
 
@@ -88,13 +89,13 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
             LoadStrings(ci);
             String strMessage = "";
             strMessage += "<script language='javascript'>";
-            strMessage += "MaxLengthh('" + rm.GetString("Alert_MaximumLengthis", ci) + "');";
-            strMessage += "SetAlertMessages('" + rm.GetString("Alert_EnterDate", ci) + "','" + rm.GetString("Alert_EnterToDate", ci) + "');";
-            strMessage += "SetAlertCheckDate('" + rm.GetString("Alert_Validmonthdatefourdigit", ci) + "','" + rm.GetString("Alert_Validdatemonthfourdigit", ci) + "','" + rm.GetString("Alert_Invalidyearentry", ci) + "','" + rm.GetString("Alert_Invalidmonthentry", ci) + "','" + rm.GetString("Alert_Invaliddateentry", ci) + "','" + rm.GetString("Alert_IncorrectdateformatDDMONYYYY", ci) + "','" + rm.GetString("Alert_Entertime", ci) + "','" + rm.GetString("Alert_Invalidvalueforhours", ci) + "','" + rm.GetString("Alert_Invalidvalueforminites", ci) + "','" + rm.GetString("Alert_Invalidtimeformat1", ci) + "','" + rm.GetString("Alert_PleaseentervalidDateandTime", ci) + "','" + rm.GetString("Alert_ValiddatemonthMMDDYYHHMM", ci) + "','" + rm.GetString("Alert_ValiddatemonthMMDDYYHHMMTT", ci) + "','" + rm.GetString("Alert_PleaseentervalidDateandTime", ci) + "','" + rm.GetString("Alert_Invalidvalueforhours", ci) + "','" + rm.GetString("Alert_Invalidvalueforminites", ci) + "');";
+            strMessage += "MaxLengthh('" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_MaximumLengthis", ci)) + "');";
+            strMessage += "SetAlertMessages('" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_EnterDate", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_EnterToDate", ci)) + "');";
+            strMessage += "SetAlertCheckDate('" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Validmonthdatefourdigit", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Validdatemonthfourdigit", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidyearentry", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidmonthentry", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invaliddateentry", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_IncorrectdateformatDDMONYYYY", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Entertime", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidvalueforhours", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidvalueforminites", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidtimeformat1", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_PleaseentervalidDateandTime", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_ValiddatemonthMMDDYYHHMM", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_ValiddatemonthMMDDYYHHMMTT", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_PleaseentervalidDateandTime", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidvalueforhours", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidvalueforminites", ci)) + "');";
             strMessage += "</script>";
             Page.RegisterStartupScript("SetAlertMessages", strMessage);
 
-            Cache.Remove("DetailedAttendanceData");
+            Session.Remove("DetailedAttendanceData");
             BindingEmployeeCategoryandType();
             FillDesignation();
             if (Request.QueryString["Source"] != null)
@@ -207,9 +208,9 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
         if (Convert.ToString(Page.MasterPageFile) == "TA_Popup_Report_MasterPage.master")
             conHeader.Visible = false;
 
-        if (Cache["DetailedAttendanceData"] != null)
+        if (Session["DetailedAttendanceData"] != null)
         {
-            gvData.DataSource = (DataSet)Cache["DetailedAttendanceData"];
+            gvData.DataSource = (DataSet)Session["DetailedAttendanceData"];
         }
     }
     protected void Page_PreInit(object sender, EventArgs e)
@@ -284,7 +285,8 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
         }
         catch
         {
-
+            Message(rm.GetString("Alert_Invaliddateentry", ci));
+            e.IsValid = false;
         }
     }
     public void ValidateToDate(Object s, ServerValidateEventArgs e)
@@ -308,7 +310,8 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
         }
         catch
         {
-
+            Message(rm.GetString("Alert_Invaliddateentry", ci));
+            e.IsValid = false;
         }
     }
     public void CompareDate(Object s, ServerValidateEventArgs e)
@@ -335,7 +338,8 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
         }
         catch
         {
-
+            Message(rm.GetString("Alert_Invaliddateentry", ci));
+            e.IsValid = false;
         }
     }
 
@@ -689,7 +693,7 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
                 if (dsExport.Tables["Table"] == null || dsExport.Tables["Table"].Rows.Count == 0)
                 {
                     s = "<script language='javascript'>";
-                    s += "alert('" + rm.GetString("Alert_Thereisnorecord", ci) + "');window.close();";
+                    s += "alert('" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Thereisnorecord", ci)) + "');window.close();";
                     s += "</script>";
                     Page.RegisterStartupScript("Display Message", s);
                     return;
@@ -708,29 +712,28 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
                         + "</DATE>" + "<EFFECTIVEDATE>" + Convert.ToDateTime(strTDate1).ToString("yyyyMMdd")
                         + "</EFFECTIVEDATE>" + "<VOUCHERTYPENAME>Attendance</VOUCHERTYPENAME>"
                         + "<VOUCHERNUMBER>" + Convert.ToString(intXML) + "</VOUCHERNUMBER>" + "<ATTENDANCEENTRIES.LIST><NAME>" +
-                        Convert.ToString(dr["Employee Name"]) + "</NAME><ATTENDANCETYPE>Absent</ATTENDANCETYPE><ATTDTYPETIMEVALUE>" + Convert.ToString(dr["Absent"]) +
+                        SecurityElement.Escape(Convert.ToString(dr["Employee Name"])) + "</NAME><ATTENDANCETYPE>Absent</ATTENDANCETYPE><ATTDTYPETIMEVALUE>" + Convert.ToString(dr["Absent"]) +
                         "</ATTDTYPETIMEVALUE></ATTENDANCEENTRIES.LIST>" +
-                        "<ATTENDANCEENTRIES.LIST><NAME>" + Convert.ToString(dr["Employee Name"]) + "</NAME><ATTENDANCETYPE>WeeklyOff</ATTENDANCETYPE><ATTDTYPETIMEVALUE>" + Convert.ToString(dr["WeeklyOff"]) +
+                        "<ATTENDANCEENTRIES.LIST><NAME>" + SecurityElement.Escape(Convert.ToString(dr["Employee Name"])) + "</NAME><ATTENDANCETYPE>WeeklyOff</ATTENDANCETYPE><ATTDTYPETIMEVALUE>" + Convert.ToString(dr["WeeklyOff"]) +
                         "</ATTDTYPETIMEVALUE></ATTENDANCEENTRIES.LIST>" +
-                        "<ATTENDANCEENTRIES.LIST><NAME>" + Convert.ToString(dr["Employee Name"]) + "</NAME><ATTENDANCETYPE>Holiday</ATTENDANCETYPE><ATTDTYPETIMEVALUE>" + Convert.ToString(dr["Holiday"]) +
+                        "<ATTENDANCEENTRIES.LIST><NAME>" + SecurityElement.Escape(Convert.ToString(dr["Employee Name"])) + "</NAME><ATTENDANCETYPE>Holiday</ATTENDANCETYPE><ATTDTYPETIMEVALUE>" + Convert.ToString(dr["Holiday"]) +
                         "</ATTDTYPETIMEVALUE></ATTENDANCEENTRIES.LIST>" +
-                        "<ATTENDANCEENTRIES.LIST><NAME>" + Convert.ToString(dr["Employee Name"]) + "</NAME><ATTENDANCETYPE>Leave</ATTENDANCETYPE><ATTDTYPETIMEVALUE>" + Convert.ToString(dr["Leave"]) +
+                        "<ATTENDANCEENTRIES.LIST><NAME>" + SecurityElement.Escape(Convert.ToString(dr["Employee Name"])) + "</NAME><ATTENDANCETYPE>Leave</ATTENDANCETYPE><ATTDTYPETIMEVALUE>" + Convert.ToString(dr["Leave"]) +
                         "</ATTDTYPETIMEVALUE></ATTENDANCEENTRIES.LIST>" +
-                        "<ATTENDANCEENTRIES.LIST><NAME>" + Convert.ToString(dr["Employee Name"]) + "</NAME><ATTENDANCETYPE>LOP</ATTENDANCETYPE><ATTDTYPETIMEVALUE>" + Convert.ToString(dr["LOP"]) +
+                        "<ATTENDANCEENTRIES.LIST><NAME>" + SecurityElement.Escape(Convert.ToString(dr["Employee Name"])) + "</NAME><ATTENDANCETYPE>LOP</ATTENDANCETYPE><ATTDTYPETIMEVALUE>" + Convert.ToString(dr["LOP"]) +
                         "</ATTDTYPETIMEVALUE></ATTENDANCEENTRIES.LIST>" +
-                        "<ATTENDANCEENTRIES.LIST><NAME>" + Convert.ToString(dr["Employee Name"]) + "</NAME><ATTENDANCETYPE>OverTime</ATTENDANCETYPE><ATTDTYPEVALUE>" + Convert.ToString(dr["Total OT Hours"]) +
+                        "<ATTENDANCEENTRIES.LIST><NAME>" + SecurityElement.Escape(Convert.ToString(dr["Employee Name"])) + "</NAME><ATTENDANCETYPE>OverTime</ATTENDANCETYPE><ATTDTYPEVALUE>" + Convert.ToString(dr["Total OT Hours"]) +
                         "</ATTDTYPEVALUE></ATTENDANCEENTRIES.LIST>" +
-                        "<ATTENDANCEENTRIES.LIST><NAME>" + Convert.ToString(dr["Employee Name"]) + "</NAME><ATTENDANCETYPE>Present</ATTENDANCETYPE><ATTDTYPETIMEVALUE>" + Convert.ToString(dr["Present"]) +
+                        "<ATTENDANCEENTRIES.LIST><NAME>" + SecurityElement.Escape(Convert.ToString(dr["Employee Name"])) + "</NAME><ATTENDANCETYPE>Present</ATTENDANCETYPE><ATTDTYPETIMEVALUE>" + Convert.ToString(dr["Present"]) +
                         "</ATTDTYPETIMEVALUE></ATTENDANCEENTRIES.LIST></VOUCHER></TALLYMESSAGE>";
                     intXML = intXML + 1;
                 }
                 // updating the data with End Tags.
                 strxml = strxml + "</REQUESTDATA></IMPORTDATA></BODY></ENVELOPE>";
-                // the data is written to the DayBook.xml file in the Uploads folder.
-                var folderPath = Server.MapPath("Uploads").ToString();
-                File.WriteAllText(folderPath + "/DayBook.xml", strxml);
+                // the data is written to a DayBook file of this request in the temporary folder, deleted once read.
+                string path = Path.Combine(Path.GetTempPath(), "DayBook_" + Guid.NewGuid().ToString("N") + ".xml");
+                File.WriteAllText(path, strxml);
 
-                string path = folderPath + "/DayBook.xml";
                 String contentOfFile = null;
 
                 // read content
@@ -738,6 +741,7 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
                 reader = new StreamReader(path);
                 contentOfFile = reader.ReadToEnd();
                 reader.Close();
+                File.Delete(path);
 
 
                 var contdis = "attachment; filename=DayBook.xml";
@@ -771,7 +775,7 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
                 }
 
                 ToRemoveUnknownColumns(dsDetailsAttendanceData);
-                Cache["DetailedAttendanceData"] = dsDetailsAttendanceData;
+                Session["DetailedAttendanceData"] = dsDetailsAttendanceData;
                 gvData.Visible = true;
                 lnkbtnExpand.Visible = true;
                 lnkbtnCollapse.Visible = true;
@@ -1100,7 +1104,7 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
     {
         gvData.DataSource = null;
         gvData.DataBind();
-        Cache.Remove("DetailedAttendanceData");
+        Session.Remove("DetailedAttendanceData");
         gvData.Visible = false;
         lnkbtnpdf.Visible = false;
         lnktbnexcel.Visible = false;
