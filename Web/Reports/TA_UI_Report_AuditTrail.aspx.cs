@@ -53,12 +53,12 @@ public partial class Reports_TA_UI_Report_AuditTrail : Base.BasePage
         site.SiteMapProvider = System.Convert.ToString(Session["SiteMapProvider"]);
         LoadStrings(ci);
 
-        // The localised alerts are placed between single quotes in a startup script, in the
-        // argument order that SetAlertMessages and SetAlertCheckDate expect.
+        // The localised alerts, escaped for JavaScript, are placed between single quotes in a startup
+        // script, in the argument order that SetAlertMessages and SetAlertCheckDate expect.
         string strscript = "";
         strscript += "<script language='javascript'>";
-        strscript += "SetAlertMessages('" + rm.GetString("Alert_EnterDate", ci) + "','" + rm.GetString("Alert_EnterToDate", ci) + "');";
-        strscript += "SetAlertCheckDate('" + rm.GetString("Alert_Validmonthdatefourdigit", ci) + "','" + rm.GetString("Alert_Validdatemonthfourdigit", ci) + "','" + rm.GetString("Alert_Invalidyearentry", ci) + "','" + rm.GetString("Alert_Invalidmonthentry", ci) + "','" + rm.GetString("Alert_Invaliddateentry", ci) + "','" + rm.GetString("Alert_IncorrectdateformatDDMONYYYY", ci) + "','" + rm.GetString("Alert_Entertime", ci) + "','" + rm.GetString("Alert_Invalidvalueforhours", ci) + "','" + rm.GetString("Alert_Invalidvalueforminites", ci) + "','" + rm.GetString("Alert_Invalidtimeformat1", ci) + "','" + rm.GetString("Alert_PleaseentervalidDateandTime", ci) + "','" + rm.GetString("Alert_ValiddatemonthMMDDYYHHMM", ci) + "','" + rm.GetString("Alert_ValiddatemonthMMDDYYHHMMTT", ci) + "','" + rm.GetString("Alert_PleaseentervalidDateandTime", ci) + "','" + rm.GetString("Alert_Invalidvalueforhours", ci) + "','" + rm.GetString("Alert_Invalidvalueforminites", ci) + "');";
+        strscript += "SetAlertMessages('" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_EnterDate", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_EnterToDate", ci)) + "');";
+        strscript += "SetAlertCheckDate('" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Validmonthdatefourdigit", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Validdatemonthfourdigit", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidyearentry", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidmonthentry", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invaliddateentry", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_IncorrectdateformatDDMONYYYY", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Entertime", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidvalueforhours", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidvalueforminites", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidtimeformat1", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_PleaseentervalidDateandTime", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_ValiddatemonthMMDDYYHHMM", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_ValiddatemonthMMDDYYHHMMTT", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_PleaseentervalidDateandTime", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidvalueforhours", ci)) + "','" + HttpUtility.JavaScriptStringEncode(rm.GetString("Alert_Invalidvalueforminites", ci)) + "');";
         strscript += "</script>";
         Page.RegisterStartupScript("SetAlertMessages", strscript);
 
@@ -81,6 +81,14 @@ public partial class Reports_TA_UI_Report_AuditTrail : Base.BasePage
             
             if (Session["parentLevelId"] != null || Convert.ToInt16(Session["parentLevelId"]) != 0)
                 Session["parentLevelId"] = null;
+        }
+        else
+        {
+            // The items' titles are not kept in view state, so each post back sets them again.
+            foreach (ListItem li in ddlTableName.Items)
+            {
+                li.Attributes.Add("title", li.Text);
+            }
         }
         
         // This runs on every request, so the click handler sees converted copies of the posted
@@ -149,6 +157,8 @@ public partial class Reports_TA_UI_Report_AuditTrail : Base.BasePage
         }
         catch
         {
+            Message(rm.GetString("Alert_Invaliddateentry", ci));
+            e.IsValid = false;
         }
     }
 
@@ -180,6 +190,8 @@ public partial class Reports_TA_UI_Report_AuditTrail : Base.BasePage
         }
         catch
         {
+            Message(rm.GetString("Alert_Invaliddateentry", ci));
+            e.IsValid = false;
         }
     }
 
@@ -213,6 +225,8 @@ public partial class Reports_TA_UI_Report_AuditTrail : Base.BasePage
         }
         catch
         {
+            Message(rm.GetString("Alert_Invaliddateentry", ci));
+            e.IsValid = false;
         }
 
     }
