@@ -178,6 +178,9 @@ public class ZohoApiConfigurationTests
         Assert.StartsWith("The next collection cycle will collect again from 05/01/2026.", Alerts(page));
         Assert.Equal("05/01/2026 00:00", State(page, "lblLastSync"));
         Assert.Equal("2026-01-05", Setting("Zoho_InitialFromDate"));
+        // A save on the same page keeps the reset date.
+        Post(page, "btnSave", ("txtClientId", "1000.STANDIN.ATTFORMS"), ("txtClientSecret", "attforms-secret-1"), ("txtRefreshToken", "1000.rt.attendance-forms"), ("fld_Zoho_ApiMode", "Entries"));
+        Assert.Equal("2026-01-05", Setting("Zoho_InitialFromDate"));
     }
 
     [Fact]

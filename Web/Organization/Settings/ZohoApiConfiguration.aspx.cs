@@ -451,6 +451,8 @@ public partial class Organization_Settings_ZohoApiConfiguration : Base.BasePage
             return;
         }
         txtResetFrom.Text = "";
+        // The Initial from date box shows the reset date, so a Save on this page keeps it.
+        ((TextBox)FieldControl(CollectionFields.First(f => f.Key == "Zoho_InitialFromDate"))).Text = from.ToString(DisplayDateFormat, CultureInfo.InvariantCulture);
         BindShared(objZoho.GetSettings(), objZoho.GetModules());
         // The date is shown in the user's picker format, not the stored one.
         Alert("The next collection cycle will collect again from " + from.ToString(DisplayDateFormat, CultureInfo.InvariantCulture) + ". Duplicate punches are ignored.\n\nThat window is read once with the Entries (date range) API, then the collector goes back to the Attendance API setting.");
