@@ -28,7 +28,6 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
     String gstrDateFormat;
     String strTodate;
     int intIndividualUser = 0;
-    TimeSpan result;
     Boolean blnNormal;
     int intXML = 1;
 
@@ -115,7 +114,6 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
             }
             if ((Request.QueryString["ScheduleId"] != null && (Convert.ToString(Session["hdnReportFilters"]) == string.Empty)))
             {
-                String strOpeString = hdnReportFilters.Value;
                 string sScript;
                 sScript = "<script language='javascript' type='text/javascript'>";
                 sScript += "GethiddenValue();";
@@ -451,13 +449,11 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
                 }
                 else
                 {
-                    string strEmpNo = Convert.ToString(txtEmployeeName.Text);
                     strEmp = Convert.ToString(txtEmpId.Text).Trim();
                     strEmpName = (txtEmployeeName.Text).Replace("'", "''");
-                    strlevel = rptcommon.getNodes((int)Convert.ToInt16(Session["parentLevelId"]), Convert.ToString(Session["LevelRights"]));
+                    strlevel = rptcommon.getNodes(Convert.ToInt16(Session["parentLevelId"]), Convert.ToString(Session["LevelRights"]));
                 }
-                blnNormal = rbtNormalReport.Checked ? true : false;
-                s = "";
+                blnNormal = rbtNormalReport.Checked;
                 s += "<!DOCTYPE html PUBLIC '-//W3C//DTD XHTML 1.0 Transitional//EN' 'http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd'>";
                 s += "<meta http-equiv='X-UA-Compatible' content='IE=edge' />";
                 s += "<script language='javascript'>";
@@ -481,8 +477,8 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
     protected void btnSave_Click(object sender, EventArgs e)
     {
         string strEmp = "";
-        string strEmp1 = "";
-        string strl = "";
+        string strEmpName = "";
+        string strlevel = "";
         try
         {
             if (Page.IsValid)
@@ -490,17 +486,17 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
                 if (intIndividualUser >= 1)
                 {
                     strEmp = Convert.ToString(Session["EmployeeCodeId"]);
-                    strl = string.Empty;
+                    strlevel = string.Empty;
                 }
                 else
                 {
                     strEmp = Convert.ToString(txtEmpId.Text).Trim();
-                    strEmp1 = (txtEmployeeName.Text).Replace("'", "''");
-                    strl = rptcommon.getNodes((int)Convert.ToInt16(Session["parentLevelId"]), Convert.ToString(Session["LevelRights"]));
-                    if ((strl.Contains(",")))
-                        strl = strl.Replace(",", "~");
-                    if ((strEmp1.Contains(",")))
-                        strEmp1 = strEmp1.Replace(",", "~");
+                    strEmpName = (txtEmployeeName.Text).Replace("'", "''");
+                    strlevel = rptcommon.getNodes(Convert.ToInt16(Session["parentLevelId"]), Convert.ToString(Session["LevelRights"]));
+                    if ((strlevel.Contains(",")))
+                        strlevel = strlevel.Replace(",", "~");
+                    if ((strEmpName.Contains(",")))
+                        strEmpName = strEmpName.Replace(",", "~");
                     if ((strEmp.Contains(",")))
                         strEmp = strEmp.Replace(",", "~");
                 }
@@ -508,8 +504,8 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
                 sbSelectionFormula.Append("@fromDat= Duration_From ,");
                 sbSelectionFormula.Append("@ToDat= Duration_To ,");
                 sbSelectionFormula.Append("@empId=" + strEmp + ",");
-                sbSelectionFormula.Append("@EmployeeName=" + strEmp1 + ",");
-                sbSelectionFormula.Append("@LevelID=" + strl + ",");
+                sbSelectionFormula.Append("@EmployeeName=" + strEmpName + ",");
+                sbSelectionFormula.Append("@LevelID=" + strlevel + ",");
                 sbSelectionFormula.Append("@UserGroupName=" + Convert.ToString(Session["UserGroupName"]) + ",");
                 sbSelectionFormula.Append("@GradeLevel=" + Convert.ToString(Session["GradeLevel"]) + ",");
                 sbSelectionFormula.Append("@EmpSwipeCard=" + Convert.ToString(txtSwipeCard.Text).Trim().Replace("'", "''") + ",");
@@ -548,10 +544,9 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
             if (Page.IsValid)
             {
                 dsExport = GetDataFromDatabase();
-                DataTable dt1 = new DataTable();
                 if (Convert.ToInt16(Session["parentLevelId"]) != 0)
                 {
-                    rptEmp.getHeader((int)Convert.ToInt16(Session["parentLevelId"]));
+                    rptEmp.getHeader(Convert.ToInt16(Session["parentLevelId"]));
                 }
                 if (dsExport.Tables["Table"] == null || dsExport.Tables["Table"].Rows.Count == 0)
                 {
@@ -575,16 +570,16 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
     {
         DataSet dsDetailedAttendance = new DataSet();
         int intStatus = 0;
-        String strEmp1 = "";
+        String strEmpAutoId = "";
         if (Session["ReportsBasedOn"] != null)
         {
             if (Convert.ToString(Session["ReportsBasedOn"]) == "False")
             {
-                strEmp1 = "0";
+                strEmpAutoId = "0";
             }
             else
             {
-                strEmp1 = Convert.ToString(Session["EmpAutoID"]);
+                strEmpAutoId = Convert.ToString(Session["EmpAutoID"]);
             }
         }
         string strFDate1 = "";
@@ -608,10 +603,9 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
         }
         else
         {
-            string strEmpNo = Convert.ToString(txtEmployeeName.Text);
             strEmp = Convert.ToString(txtEmpId.Text).Trim();
             strEmpName = (txtEmployeeName.Text).Replace("'", "''");
-            strlevel = rptcommon.getNodes((int)Convert.ToInt16(Session["parentLevelId"]), Convert.ToString(Session["LevelRights"]));
+            strlevel = rptcommon.getNodes(Convert.ToInt16(Session["parentLevelId"]), Convert.ToString(Session["LevelRights"]));
         }
 
         if (rbtNormalReport.Checked)
@@ -623,17 +617,17 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
         if (intStatus == 0)
         {
             dsDetailedAttendance = rptEmp.SelectDetailAttend(strFDate1, strTDate1, strEmp, strEmpName, strlevel, Convert.ToString(Session["UserGroupName"]), Convert.ToString(Session["GradeLevel"]),
-                txtSwipeCard.Text, (int)Convert.ToInt16(Session["parentLevelId"]), Convert.ToInt32(ddlDesignation.SelectedValue), ddlGender.SelectedValue,
-                (int)Convert.ToInt16(ddlEmpCatagory.SelectedValue), Convert.ToInt32(ddlEmpType.SelectedValue), Convert.ToInt32(Session["EmpAutoID"]));
+                txtSwipeCard.Text, Convert.ToInt16(Session["parentLevelId"]), Convert.ToInt32(ddlDesignation.SelectedValue), ddlGender.SelectedValue,
+                Convert.ToInt16(ddlEmpCatagory.SelectedValue), Convert.ToInt32(ddlEmpType.SelectedValue), Convert.ToInt32(Session["EmpAutoID"]));
         }
         else
         {
-            dsDetailedAttendance = rptEmp.SelectDetailAttend_Old(strFDate1, strTDate1, strEmp, strEmpName, strlevel, Convert.ToString(Session["UserGroupName"]), Convert.ToString(Session["GradeLevel"]), txtSwipeCard.Text, Convert.ToInt64(strEmp1), Convert.ToInt32(ddlDesignation.SelectedValue), ddlGender.SelectedValue,
-                (int)Convert.ToInt16(Session["parentLevelId"]), 1);
+            dsDetailedAttendance = rptEmp.SelectDetailAttend_Old(strFDate1, strTDate1, strEmp, strEmpName, strlevel, Convert.ToString(Session["UserGroupName"]), Convert.ToString(Session["GradeLevel"]), txtSwipeCard.Text, Convert.ToInt64(strEmpAutoId), Convert.ToInt32(ddlDesignation.SelectedValue), ddlGender.SelectedValue,
+                Convert.ToInt16(Session["parentLevelId"]), 1);
             if (dsDetailedAttendance == null || dsDetailedAttendance.Tables.Count == 0 || !dsDetailedAttendance.Tables[0].Columns.Contains("PayDays"))
             {
-                dsDetailedAttendance = rptEmp.SelectDetailAttend(strFDate1, strTDate1, strEmp, strEmpName, strlevel, Convert.ToString(Session["UserGroupName"]), Convert.ToString(Session["GradeLevel"]), txtSwipeCard.Text, (int)Convert.ToInt16(Session["parentLevelId"]),
-                    Convert.ToInt32(ddlDesignation.SelectedValue), ddlGender.SelectedValue, (int)Convert.ToInt16(ddlEmpCatagory.SelectedValue), Convert.ToInt32(ddlEmpType.SelectedValue), Convert.ToInt32(Session["EmpAutoID"]));
+                dsDetailedAttendance = rptEmp.SelectDetailAttend(strFDate1, strTDate1, strEmp, strEmpName, strlevel, Convert.ToString(Session["UserGroupName"]), Convert.ToString(Session["GradeLevel"]), txtSwipeCard.Text, Convert.ToInt16(Session["parentLevelId"]),
+                    Convert.ToInt32(ddlDesignation.SelectedValue), ddlGender.SelectedValue, Convert.ToInt16(ddlEmpCatagory.SelectedValue), Convert.ToInt32(ddlEmpType.SelectedValue), Convert.ToInt32(Session["EmpAutoID"]));
             }
         }
         return dsDetailedAttendance;
@@ -668,10 +662,9 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
                 }
                 else
                 {
-                    string strEmpNo = Convert.ToString(txtEmployeeName.Text);
                     strEmp = Convert.ToString(txtEmpId.Text).Trim();
                     strEmpName = (txtEmployeeName.Text).Replace("'", "''");
-                    strlevel = rptcommon.getNodes((int)Convert.ToInt16(Session["parentLevelId"]), Convert.ToString(Session["LevelRights"]));
+                    strlevel = rptcommon.getNodes(Convert.ToInt16(Session["parentLevelId"]), Convert.ToString(Session["LevelRights"]));
                 }
                 if (rbtNormalReport.Checked)
                     blnNormal = true;
@@ -679,14 +672,13 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
                     blnNormal = false;
 
                 dsExport = rptEmp.Select_DetailAttendanceforExportTally(strFDate1, strTDate1, strEmp, strEmpName, strlevel, Convert.ToString(Session["UserGroupName"]), Convert.ToString(Session["GradeLevel"]), txtSwipeCard.Text
-                    , (int)Convert.ToInt16(Session["parentLevelId"]), Convert.ToInt32(ddlDesignation.SelectedValue), ddlGender.SelectedValue, (int)Convert.ToInt16(ddlEmpCatagory.SelectedValue),
+                    , Convert.ToInt16(Session["parentLevelId"]), Convert.ToInt32(ddlDesignation.SelectedValue), ddlGender.SelectedValue, Convert.ToInt16(ddlEmpCatagory.SelectedValue),
                     Convert.ToInt32(ddlEmpType.SelectedValue), Convert.ToInt32(Session["EmpAutoID"]));
 
 
-                DataTable dt1 = new DataTable();
                 if (Convert.ToInt16(Session["parentLevelId"]) != 0)
                 {
-                    rptEmp.getHeader((int)Convert.ToInt16(Session["parentLevelId"]));
+                    rptEmp.getHeader(Convert.ToInt16(Session["parentLevelId"]));
                 }
                 string s;
 
@@ -808,7 +800,6 @@ public partial class Reports_TA_UI_Report_DetailAttendance : Base.BasePage
             }
         }
         DataRow dr = dt1.NewRow();
-        k = 1;
         for (int i = 0; i < dsEmp.Tables[0].Columns.Count; i++)
         {
             dt1.Columns.Add(new DataColumn("Header" + k, System.Type.GetType("System.String")));
