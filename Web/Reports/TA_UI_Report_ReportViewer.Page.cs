@@ -28,10 +28,9 @@ public partial class Reports_ReportViewer
     bool blnCheckDataExits = true;
 
     // The query string's values (Filters: the schedule's stored filters).
-    string ReportName, ReportType, dtFrom, dtTo, empId, empName, employeeName, Level, ParentLevelid, UserGroupName, GradeLevel;
+    string ReportName, ReportType, dtFrom, dtTo, empId, empName, employeeName, Level, ParentLevelid, GradeLevel;
     string strSwipeCard, Designation, Gender, TableDescription, Operation, Status, DeviceId, Filters, strEmpAutoId;
     int EmployeeCategory, EmployeeType, shft, RawDataDashboard, ProcessType;
-    bool Normal;
 
     protected override void Page_Load(object sender, EventArgs e)
     {
@@ -52,9 +51,7 @@ public partial class Reports_ReportViewer
         EmployeeCategory = Convert.ToInt32(Request.QueryString["EmpCategory"]);
         EmployeeType = Convert.ToInt32(Request.QueryString["EmpType"]);
         ParentLevelid = Convert.ToString(Convert.ToInt16(Request.QueryString["ParentLevelId"]));
-        UserGroupName = Convert.ToString(Request.QueryString["UserGroupName"]);
         GradeLevel = Convert.ToString(Request.QueryString["GradeLevel"]);
-        Normal = Convert.ToString(Request.QueryString["Normal"]) == "True";
         strSwipeCard = Convert.ToString(Request.QueryString["SwipeCard"]);
         Designation = Convert.ToString(Convert.ToInt32(Request.QueryString["Designation"]));
         Gender = Convert.ToString(Request.QueryString["Gender"]);

@@ -72,8 +72,6 @@ public partial class Reports_ReportViewer : BasePage
         }
         else
         {
-			DataSet dsHeading = new DataSet();
-
 			DataTable dtHeader = new DataTable();
 			// When ParentLevelid is 0 the header slot still gets an empty DataTable, so later
 			// readers always find a table in session. The same pattern repeats in the other
@@ -120,8 +118,6 @@ public partial class Reports_ReportViewer : BasePage
 	/// </summary>
 	public void LoadTimeSheetReport()
 	{
-		string reportFileURL = Request.QueryString["ReportType"] == null ? "TimeSheetReport" : Request.QueryString["ReportType"].Replace(" ", "+");
-
 		empName = employeeName;
 
 		if (Request.QueryString["Status"] != null)
@@ -141,8 +137,6 @@ public partial class Reports_ReportViewer : BasePage
         }
         else
         {
-			DataSet dsHeading = new DataSet();
-
 			DataTable dtHeader = new DataTable();
 			if (Convert.ToInt16(ParentLevelid) != 0)
 			{
@@ -161,8 +155,6 @@ public partial class Reports_ReportViewer : BasePage
 			DataTable dtMain = dsEmp.Tables["Table"].Copy();
 
 
-			// The report file is always "TimeSheetReport". The reportFileURL computed above does
-			// not affect which file is used.
 			rptFileName = Server.MapPath(rm.GetString("TimeSheetReport", ci));
 			//Session Variables
 			Session["Ses_dtHdr_TimeSheet"] = dtHdr;
@@ -207,8 +199,6 @@ public partial class Reports_ReportViewer : BasePage
 
 		String strFromDate = "";
 		String strToDate = "";
-		String strCategory = string.Empty;
-		String strEmpType = string.Empty;
 
 		strFromDate = Convert.ToString(Request.QueryString["dtFrom"]);
 		strToDate = Convert.ToString(Request.QueryString["dtTo"]);
@@ -228,33 +218,7 @@ public partial class Reports_ReportViewer : BasePage
 		}
 
 		dtHeader.Rows.Add(dr1);
-		string empName;
-		empName = "";
-
-		empName = Convert.ToString(Request.QueryString["EmpName"]);
 		string empId = Convert.ToString(Request.QueryString["empid"]);
-
-		// "-Select-" and an empty value both mean no category filter. The same rule applies to
-		// EmpType below.
-		if (Convert.ToString(Request.QueryString["EmpCategory"]) != "-Select-" && Convert.ToString(Request.QueryString["EmpCategory"]) != "")
-		{
-			strCategory = Convert.ToString(Request.QueryString["EmpCategory"]);
-		}
-		else
-		{
-			strCategory = string.Empty;
-		}
-
-		if (Convert.ToString(Request.QueryString["EmpType"]) != "-Select-" && Convert.ToString(Request.QueryString["EmpType"]) != "")
-		{
-			strEmpType = Convert.ToString(Request.QueryString["EmpType"]);
-		}
-		else
-		{
-			strEmpType = string.Empty;
-		}
-
-		DataSet dsHeading = new DataSet();
 
 		DataTable dtLevelHeader = new DataTable();
 		if (Convert.ToInt16(ParentLevelid) != 0)
@@ -341,8 +305,6 @@ public partial class Reports_ReportViewer : BasePage
 		}
 
 
-		String strCategory = string.Empty;
-		String strEmpType = string.Empty;
 
 		dtDate = rptEmp.GetDateMonth(dtFrom, dtTo);
 
@@ -358,31 +320,7 @@ public partial class Reports_ReportViewer : BasePage
 		}
 
 		dtHeader.Rows.Add(dr1);
-		string empName;
-		empName = "";
-
-		empName = Convert.ToString(Request.QueryString["EmpName"]);
 		string empId = Convert.ToString(Request.QueryString["empid"]);
-
-		if (Convert.ToString(Request.QueryString["EmpCategory"]) != "-Select-" && Convert.ToString(Request.QueryString["EmpCategory"]) != "")
-		{
-			strCategory = Convert.ToString(Request.QueryString["EmpCategory"]);
-		}
-		else
-		{
-			strCategory = string.Empty;
-		}
-
-		if (Convert.ToString(Request.QueryString["EmpType"]) != "-Select-" && Convert.ToString(Request.QueryString["EmpType"]) != "")
-		{
-			strEmpType = Convert.ToString(Request.QueryString["EmpType"]);
-		}
-		else
-		{
-			strEmpType = string.Empty;
-		}
-
-		DataSet dsHeading = new DataSet();
 
 		DataTable dtLevelHeader = new DataTable();
 		if (Convert.ToInt16(ParentLevelid) != 0)
@@ -440,8 +378,6 @@ public partial class Reports_ReportViewer : BasePage
     /// </summary>
     public void LoadSummaryReport()
     {
-        DataSet dsHeading = new DataSet();
-
         DataTable dtHeader = new DataTable();
         if (Convert.ToInt16(ParentLevelid) != 0)
         {
