@@ -23,8 +23,6 @@ public partial class Reports_TA_UI_Report_AuditTrail : Base.BasePage
     Cls_CheckUser objCheckUser = new Cls_CheckUser();
     DataSet ds_Checkuser = new DataSet();
     HeaderInformation hdrTable = new HeaderInformation();
-    BusinessAccessLayer.GetReports rptEmp = new BusinessAccessLayer.GetReports();
-    Rpt_Common rptcommon = new Rpt_Common();
     cls_Common objCommon = new cls_Common();
     ResourceManager rm;
     CultureInfo ci;

@@ -43,9 +43,6 @@ public partial class Organization_Settings_ZohoApiConfiguration : Base.BasePage
 
     private enum Kind { Text, Check, Select, Number, Date, Time, AccountsUrl, ApiUrl }
 
-    private const bool ShowWfh = true;
-    private const bool ShowLaterModules = false;
-
     private const string Mandatory = " <span class=\"zc-req\">*</span>";
 
     private ZohoApiConfigEventData objZoho = new ZohoApiConfigEventData();
