@@ -219,12 +219,12 @@ public partial class Reports_TA_UI_Report_DetailAttendanceZoho : BasePage
     {
         try
         {
-            Hashtable d1 = new Hashtable();
-            d1.Add("@FromDate", day);
-            d1.Add("@ToDate", day);
-            d1.Add("@EmployeeCode", code);
-            d1.Add("@WorkMode", "");
-            DataSet dsDay = GetReports.GetDataSet("Proc_TA_RptZohoDetailedAttendanceDaily", d1);
+            Hashtable dayParameters = new Hashtable();
+            dayParameters.Add("@FromDate", day);
+            dayParameters.Add("@ToDate", day);
+            dayParameters.Add("@EmployeeCode", code);
+            dayParameters.Add("@WorkMode", "");
+            DataSet dsDay = GetReports.GetDataSet("Proc_TA_RptZohoDetailedAttendanceDaily", dayParameters);
             if (dsDay.Tables.Count == 0 || dsDay.Tables[0].Rows.Count == 0)
             {
                 return;
@@ -232,39 +232,39 @@ public partial class Reports_TA_UI_Report_DetailAttendanceZoho : BasePage
             // Only the first row is used, since the query is for one employee on one day.
             DataRow r = dsDay.Tables[0].Rows[0];
 
-            Hashtable d2 = new Hashtable();
-            d2.Add("@FromDate", day);
-            d2.Add("@ToDate", day);
-            d2.Add("@EmployeeId", code);
-            DataSet dsBypass = GetReports.GetDataSet("Proc_TA_RptZohoWorkModeBypass", d2);
+            Hashtable bypassParameters = new Hashtable();
+            bypassParameters.Add("@FromDate", day);
+            bypassParameters.Add("@ToDate", day);
+            bypassParameters.Add("@EmployeeId", code);
+            DataSet dsBypass = GetReports.GetDataSet("Proc_TA_RptZohoWorkModeBypass", bypassParameters);
 
-            StringBuilder h = new StringBuilder();
-            h.Append("<dl>");
-            Row(h, "Name", Convert.ToString(r["Employee"]));
-            Row(h, "Employee ID", Convert.ToString(r["EmployeeCode"]));
-            Row(h, "Zoho ID", Convert.ToString(r["ZohoEmployeeId"]));
+            StringBuilder html = new StringBuilder();
+            html.Append("<dl>");
+            Row(html, "Name", Convert.ToString(r["Employee"]));
+            Row(html, "Employee ID", Convert.ToString(r["EmployeeCode"]));
+            Row(html, "Zoho ID", Convert.ToString(r["ZohoEmployeeId"]));
             // A null AddedOn becomes an empty string, which Row shows as "-".
-            Row(h, "Added on", r["AddedOn"] == DBNull.Value ? "" : Convert.ToDateTime(r["AddedOn"], CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture));
-            h.Append("</dl><h4>").Append(System.Web.HttpUtility.HtmlEncode(day.ToString("dd-MMM-yyyy dddd", CultureInfo.InvariantCulture))).Append("</h4><dl>");
-            Row(h, "Status", Convert.ToString(r["Status"]));
-            Row(h, "Expected mode", Convert.ToString(r["ExpectedMode"]));
+            Row(html, "Added on", r["AddedOn"] == DBNull.Value ? "" : Convert.ToDateTime(r["AddedOn"], CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture));
+            html.Append("</dl><h4>").Append(System.Web.HttpUtility.HtmlEncode(day.ToString("dd-MMM-yyyy dddd", CultureInfo.InvariantCulture))).Append("</h4><dl>");
+            Row(html, "Status", Convert.ToString(r["Status"]));
+            Row(html, "Expected mode", Convert.ToString(r["ExpectedMode"]));
             // When no bypass table comes back, no punch lines are shown.
             if (dsBypass.Tables.Count > 0)
             {
                 foreach (DataRow b in dsBypass.Tables[0].Rows)
                 {
-                    Row(h, Convert.ToString(b["PunchType"]) + " punch",
+                    Row(html, Convert.ToString(b["PunchType"]) + " punch",
                         Convert.ToDateTime(b["DateTime"], CultureInfo.InvariantCulture).ToString("hh:mm tt", CultureInfo.InvariantCulture)
                         + " | " + Convert.ToString(b["ActualLocation"]) + " | " + Convert.ToString(b["PunchSource"]));
                 }
             }
-            Row(h, "WFH request", Convert.ToString(r["WfhRequestStatus"]));
-            Row(h, "Zoho leave", Convert.ToString(r["ZohoLeave"]));
-            Row(h, "Regularized", Convert.ToString(r["Regularized"]));
-            Row(h, "Remark", Convert.ToString(r["Remark"]));
-            h.Append("</dl>");
+            Row(html, "WFH request", Convert.ToString(r["WfhRequestStatus"]));
+            Row(html, "Zoho leave", Convert.ToString(r["ZohoLeave"]));
+            Row(html, "Regularized", Convert.ToString(r["Regularized"]));
+            Row(html, "Remark", Convert.ToString(r["Remark"]));
+            html.Append("</dl>");
 
-            litRecord.Text = h.ToString();
+            litRecord.Text = html.ToString();
             pnlRecord.Visible = true;
         }
         catch (Exception)
