@@ -305,7 +305,6 @@ public partial class Reports_ReportViewer : BasePage
 		}
 
 
-
 		dtDate = rptEmp.GetDateMonth(dtFrom, dtTo);
 
 		if (dtDate.Rows.Count > 0)
